@@ -58,7 +58,7 @@ public class AnimationFrames : MonoBehaviour {
     /// A null list keeps the current frames and endFrame but still restarts from frame 0 with the
     /// new loop flag and callback.
     /// </summary>
-    public void ChangeAnimation(ArrayList newFrames, DelegateVoid t, bool willLoop) {
+    public void ChangeAnimation(ArrayList newFrames, DelegateVoid t, bool willLoop = false) {
         if (newFrames != null) {
             frames = newFrames;
             endFrame = newFrames.Count - 1;

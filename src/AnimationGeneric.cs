@@ -61,7 +61,7 @@ public class AnimationGeneric : MonoBehaviour {
 
     }
 
-    public void ChangeAnimation(Texture[] newFrames, DelegateVoid t, bool willLoop) {
+    public void ChangeAnimation(Texture[] newFrames, DelegateVoid t, bool willLoop = false) {
         if (newFrames != null) {
             frames = newFrames;
             endFrame = newFrames.Length - 1;
