@@ -60,9 +60,8 @@ public class BombController : MonoBehaviour
 						y -= (Time.deltaTime * basicInfo.GetSpeed ());
 						transform.position = new Vector3 (x, y, -1);
 						transform.Rotate (transform.localRotation.x, transform.localRotation.y, transform.localRotation.z + 1);
-						// Bombs that reach the floor also use the air explosion frames.
 						if (y < -5f) {
-								ChangeState (BombState.StateExplodingAir);
+								ChangeState (BombState.StateExplodingGround);
 						}
 				}
 		}

@@ -481,8 +481,7 @@ public class GameSceneManager
         BasicInfoComponent playerStat = Hero.GetComponent<BasicInfoComponent>();
         UIBinding.setCake(playerStat.mTotalCake);
         UIBinding.setCoin(playerStat.mTotalCoin);
-        // This records the time that was left, not the time played; for example, 120 - 30 = 90.
-        UIBinding.setTotalTimePlayed(this.mTimeLimit - this.mElapsedTime);
+        UIBinding.setTotalTimePlayed(this.mElapsedTime);
     }
 	
     void CheckMissionStatus()
