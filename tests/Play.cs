@@ -26,14 +26,14 @@ static class Play
 	}
 
 	// Starts the game as play/ does and waits out the splash screen's fade into GameScene.
-	public static void Boot(string stage = "1")
+	public static void Boot(string stage = "1", string seconds = "3.1")
 	{
 		System.Console.Out.Flush(); // opens the console's own copy of standard output before the stand-in's is moved
 		using (var file = new FileStream(told, FileMode.Create, FileAccess.Write, FileShare.ReadWrite))
 			dup2((int)file.SafeFileHandle.DangerousGetHandle(), 1);
 		Game.Setup(stage, "Altair");
 		Host.Start("Splash");
-		Game.Command("wait 3.1");
+		Game.Command("wait " + seconds);
 	}
 
 	// Boots, presses to start and waits out the countdown; quiet keeps the drop loop from spawning at random.
@@ -45,12 +45,13 @@ static class Play
 		Game.Command("press 0 -4");
 		Game.Command("wait 3.1");
 		Game.Command("release");
+		Game.Command("wait 0.1");
 	}
 
-	// Shows a hidden pooled drop of that tag at x, y, as the drop loop does.
+	// Shows a pooled drop of that tag at x, y, as the drop loop does; a hidden one where there is one.
 	public static GameObject Place(string tag, float x, float y)
 	{
-		GameObject drop = manager.listDrops.Cast<GameObject>().First(d => d.tag == tag && !d.renderer.enabled);
+		GameObject drop = manager.listDrops.Cast<GameObject>().OrderBy(d => d.renderer.enabled).First(d => d.tag == tag);
 		drop.transform.position = new Vector3(x, y, -1);
 		drop.renderer.enabled = true;
 		return drop;
@@ -63,15 +64,17 @@ static class Play
 		Game.Command("wait 0.1");
 	}
 
-	// Keeps the bombs out of the way: shown far above the screen, the drop loop never picks one.
-	public static void ParkBombs()
+	// Keeps drops of these tags out of the way: shown far above the screen, the drop loop never picks one.
+	public static void Park(params string[] tags)
 	{
-		foreach (GameObject bomb in manager.listDrops.Cast<GameObject>().Where(d => d.tag == "Bomb"))
+		foreach (GameObject drop in manager.listDrops.Cast<GameObject>().Where(d => tags.Contains(d.tag)))
 		{
-			bomb.transform.position = new Vector3(0, 1000, -1);
-			bomb.renderer.enabled = true;
+			drop.transform.position = new Vector3(0, 1000, -1);
+			drop.renderer.enabled = true;
 		}
 	}
+
+	public static GUIManager hud => GameObject.FindGameObjectWithTag("Panel").GetComponent<GUIManager>();
 
 	public static string Texture(GameObject g) => g.renderer.material.mainTexture?.name;
 }
