@@ -105,7 +105,6 @@ namespace UnityEngine
         public AudioSource audio => gameObject.audio;
         public Camera camera => gameObject.GetComponent<Camera>();
         public string tag => gameObject.tag;
-        public T GetComponent<T>() where T : Component => gameObject.GetComponent<T>();
 
         public void SendMessageUpwards(string methodName, SendMessageOptions options)
         {
@@ -249,7 +248,7 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) => this.seconds = seconds;
     }
 
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { DontRequireReceiver }
 
     public enum RuntimePlatform { OSXEditor, IPhonePlayer }
 
