@@ -7,8 +7,8 @@ using Xunit;
 // The jobs of the game, played from play/'s scenes and prefabs with the player's input lines.
 public class GameTests
 {
-	static bool Shown(string name) => GameObject.FindGameObjectWithTag("Panel").GetComponent<GUIManager>() is GUIManager hud
-		&& new[] { hud.goButtonPlayPause, hud.goResume, hud.goQuit, hud.goRestart }.Single(b => b.name == name).activeInHierarchy;
+	static bool Shown(string name) =>
+		new[] { Play.hud.goButtonPlayPause, Play.hud.goResume, Play.hud.goQuit, Play.hud.goRestart }.Single(b => b.name == name).activeInHierarchy;
 
 	[Fact]
 	public void BootShowsTheSplashScreenThenFadesIntoTheGameScene()
