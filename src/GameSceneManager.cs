@@ -438,6 +438,7 @@ public class GameSceneManager
 		else if(gameState == GameState.Pause || gameState == GameState.EndRound)
 		{
 			Debug.Log("END ROUND");
+			ContinueGame();
 			gameState = GameState.EndRound; 
 			endRoundBoard.renderer.material.SetTexture("_MainTex", Resources.Load("Arts/Boards/board_gameOver") as Texture);
 			endRound.ShowBoard();
@@ -445,7 +446,6 @@ public class GameSceneManager
 			if(GameOverEvent != null) {
 				GameOverEvent(); // Send Message for Event Delegate
 			}
-			ContinueGame();
 			GameOver();
 		}
 	}

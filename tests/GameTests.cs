@@ -380,6 +380,8 @@ public class GameTests
 		Assert.Matches(@"setCake 1\n\[iOS UI\] setCoin 0\n\[iOS UI\] setTotalTimePlayed 0\.[2-4]\d*\n\[iOS UI\] activateUIWithController SplashScreen_2\n$", Play.Told);
 		Assert.False(Shown("ResumeButton"));
 		Assert.True(Shown("Restart"));
+		AudioSource music = UnityEngine.Object.FindObjectsOfType(typeof(AudioSource)).Cast<AudioSource>().Single(a => a.clip.name == "music");
+		Assert.Equal((1f, true), (Time.timeScale, music.isPlaying));
 	}
 
 	[Fact]
