@@ -3,7 +3,7 @@ using UnityEngine;
 public class Haste : MonoBehaviour
 {
 		// Use this for initialization 
-		private static float counter = 0;
+		private float counter = 0;
 		void Start ()
 		{
 				

@@ -3,7 +3,7 @@ using UnityEngine;
 public class SlowTime : MonoBehaviour
 {
 		// Use this for initialization
-		private static float counter = 0;
+		private float counter = 0;
 		void Start ()
 		{
 		}

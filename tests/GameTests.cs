@@ -340,6 +340,18 @@ public class GameTests
 		Game.Command("wait 0.3");
 		Assert.Equal(3.9f, Play.info.GetSpeed());
 		Assert.False(Play.hero.GetComponent<Freeze>());
+
+		// Two objects stunned at once each keep their own 10 s.
+		System.IO.TextWriter console = Console.Out;
+		var log = new System.IO.StringWriter();
+		Console.SetOut(log);
+		new GameObject("stunned").AddComponent<Stun>();
+		new GameObject("stunned too").AddComponent<Stun>();
+		Game.Command("wait 9.9");
+		int early = log.ToString().Split("DESTOYED").Length - 1;
+		Game.Command("wait 0.2");
+		Console.SetOut(console);
+		Assert.Equal((0, 2), (early, log.ToString().Split("DESTOYED").Length - 1));
 	}
 
 	[Fact]
