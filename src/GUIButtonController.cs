@@ -19,6 +19,6 @@ public class GUIButtonController : MonoBehaviour
 		void OnClick ()
 		{
 				// Hands this button's own object to the manager.
-				manager.Killer (gameObject);
+				manager.ButtonClicked (gameObject);
 		}
 }

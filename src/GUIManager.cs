@@ -127,7 +127,7 @@ public class GUIManager
 	/// Button handler that dispatches on the clicked GameObject's name, so renaming a button in the
 	/// scene silently stops its action.
 	/// </summary>
-	public void Killer(GameObject go)
+	public void ButtonClicked(GameObject go)
 	{
         UILabel label = go.GetComponentInChildren<UILabel>();
 		Debug.Log(go.name);
