@@ -151,7 +151,6 @@ public static class Game
 		GameObject button = Child(panel, name);
 		button.SetActive(active);
 		button.AddComponent<GUIButtonController>();
-		Child(button, "Label").AddComponent<UILabel>();
 		return buttons[name] = button;
 	}
 

@@ -129,7 +129,6 @@ public class GUIManager
 	/// </summary>
 	public void ButtonClicked(GameObject go)
 	{
-        UILabel label = go.GetComponentInChildren<UILabel>();
 		Debug.Log(go.name);
         switch(go.name)
         {

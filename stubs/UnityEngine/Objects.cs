@@ -80,7 +80,6 @@ namespace UnityEngine
         public Component AddComponent(string className) => Attach((Component)Activator.CreateInstance(Engine.TypeNamed(className)));
         public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
         public T GetComponent<T>() where T : Component => (T)GetComponent(typeof(T));
-        public T GetComponentInChildren<T>() where T : Component => GetComponentsInChildren<T>().FirstOrDefault();
 
         public T[] GetComponentsInChildren<T>() where T : Component =>
             Engine.Tree(this).Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
