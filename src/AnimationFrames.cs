@@ -58,14 +58,14 @@ public class AnimationFrames : MonoBehaviour {
     /// A null list keeps the current frames and endFrame but still restarts from frame 0 with the
     /// new loop flag and callback.
     /// </summary>
-    public void ChangeAnimation(ArrayList newFrames, DelegateVoid t, bool willLoop = false) {
+    public void ChangeAnimation(ArrayList newFrames, DelegateVoid newCallback, bool willLoop = false) {
         if (newFrames != null) {
             frames = newFrames;
             endFrame = newFrames.Count - 1;
         }
 
         loop = willLoop;
-        callback = t;
+        callback = newCallback;
         
         startFrame = 0;
         currentFrame = 0;

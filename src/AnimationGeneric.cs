@@ -61,14 +61,14 @@ public class AnimationGeneric : MonoBehaviour {
 
     }
 
-    public void ChangeAnimation(Texture[] newFrames, DelegateVoid t, bool willLoop = false) {
+    public void ChangeAnimation(Texture[] newFrames, DelegateVoid newCallback, bool willLoop = false) {
         if (newFrames != null) {
             frames = newFrames;
             endFrame = newFrames.Length - 1;
         }
         
         loop = willLoop;
-        callback = t;
+        callback = newCallback;
         
         // Stopping by name works because the coroutine is started by name. Doing it first keeps
         // two loops from sharing currentFrame.

@@ -13,10 +13,10 @@ public class EndRoundController : MonoBehaviour
 				}
 		}
 
-		public void CallbackVoid (DelegateVoid t)
+		public void CallbackVoid (DelegateVoid newCallback)
 		{
 				// Replaces any earlier callback.
-				callback  = t;
+				callback  = newCallback;
 		}
 
 		public void  ShowBoard ()

@@ -76,16 +76,16 @@ public class HeroController : MonoBehaviour
 					
 										stateHandler.ChangeState (StateAction.Running);
 										SoundManager.VolumeMute (audio, false);
-										float m = basicInfo.GetSpeed ();
+										float speed = basicInfo.GetSpeed ();
 										xPos = gameObject.transform.position.x;
 
 										Vector3 p = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 										// A dead zone of 1 unit on each side stops the hero from
 										// jittering under the pointer.
 										if (p.x + 1 < gameObject.transform.position.x) {
-												xPos -= Time.deltaTime * m;
-												// The hero stays on y -4.5 and moves at speed m per
-												// second. The x scale of -2 or 2 mirrors the sprite.
+												xPos -= Time.deltaTime * speed;
+												// The hero stays on y -4.5 and moves at speed units
+												// a second. The x scale of -2 or 2 mirrors the sprite.
 												gameObject.transform.position = new Vector3 (xPos, -4.5f, -1f);
 												transform.localScale = new Vector3 (-2f, transform.localScale.y, transform.localScale.z);
 												float f = 0.005f;
@@ -98,7 +98,7 @@ public class HeroController : MonoBehaviour
 												}
 										} else {
 												if (p.x - 1 > gameObject.transform.position.x) {
-														xPos += Time.deltaTime * m;
+														xPos += Time.deltaTime * speed;
 														gameObject.transform.position = new Vector3 (xPos, -4.5f, -1f);
 														transform.localScale = new Vector3 (2f, transform.localScale.y, transform.localScale.z);
 														float f = 0.005f;
@@ -179,18 +179,18 @@ public class HeroController : MonoBehaviour
 	
 		void LoadData ()
 		{
-				string p = gameManager.heroCostume;
+				string costume = gameManager.heroCostume;
 				// Every asset under the costume folder is cast to Texture, so a non-texture asset
 				// there throws. Frames are sorted into lists by substring of the name, in the
 				// order LoadAll returns them.
-				Object[] i = Resources.LoadAll ("Arts/Characters/" + p, typeof(Object));
+				Object[] assets = Resources.LoadAll ("Arts/Characters/" + costume, typeof(Object));
 				idleNormal = new ArrayList ();
 				idleSpeedUp = new ArrayList ();
 				runNormal = new ArrayList ();
 				runSpeedUp = new ArrayList ();
 				transformation = new ArrayList ();
-				for (int j = 0; j < i.Length; j++) {
-						Texture t = (Texture)i [j];
+				for (int j = 0; j < assets.Length; j++) {
+						Texture t = (Texture)assets [j];
 						if (t.name.Contains ("player_idle_0")) {
 								idleNormal.Add (t);
 						} else if (t.name.Contains ("player_idle_haste_0")) {
@@ -211,21 +211,21 @@ public class HeroController : MonoBehaviour
 		}
 	
 		/// <summary>
-		/// Public because CakeController also calls it for misses. c holds the streak before this
-		/// change, so text appears only when an existing streak of 3 or more grows or breaks. With
-		/// a streak of 3, a catch shows "4 CAKE COMBO!!!"; with a streak of 5, a bomb shows the
-		/// breaker and resets the streak to 0.
+		/// Public because CakeController also calls it for misses. previousStreak holds the streak
+		/// before this change, so text appears only when an existing streak of 3 or more grows or
+		/// breaks. With a streak of 3, a catch shows "4 CAKE COMBO!!!"; with a streak of 5, a bomb
+		/// shows the breaker and resets the streak to 0.
 		/// </summary>
-		public void  SuccessCombo (bool a, Transform t)
+		public void  SuccessCombo (bool success, Transform t)
 		{
-				int c = basicInfo.mcomboStreak;
-				basicInfo.mcomboStreak = a ? (basicInfo.mcomboStreak + 1) : 0;
+				int previousStreak = basicInfo.mcomboStreak;
+				basicInfo.mcomboStreak = success ? (basicInfo.mcomboStreak + 1) : 0;
 				
-				if (c >= 3) {
+				if (previousStreak >= 3) {
 						Vector3 v = new Vector3 (t.position.x, t.position.y + 1f, t.position.z);
 						comboText.transform.position = v;
 						TextMesh textMesh = comboText.GetComponent<TextMesh> ();
-						textMesh.text = a ? basicInfo.mcomboStreak + " CAKE COMBO!!!" : "C-C-C-COMBO BREAKER!!!";
+						textMesh.text = success ? basicInfo.mcomboStreak + " CAKE COMBO!!!" : "C-C-C-COMBO BREAKER!!!";
 						AnimationComboText ac = comboText.GetComponent<AnimationComboText> ();
 						ac.ShowCombo ();
 				}
